@@ -101,7 +101,7 @@ namespace SampleAppC
             for (int row = 0; row < rows; row++)
             {
                 if (y != z)
-                    dData[row, 0] = dTimeVar / frequency; //X Column
+                    dData[row, 0] = dTimeVar; //X Column
                 // One noise value in the range [0, fNoise) is shared by all channels in a row, so
                 // the noise only shifts values upward.
                 fRandom = random.NextDouble() * fNoise;
