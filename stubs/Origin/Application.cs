@@ -46,7 +46,8 @@ namespace Origin
                 AppendLine(text, cols, col => col.LongName);
                 AppendLine(text, cols, col => col.Type.ToString());
                 AppendLine(text, cols, col => col.EvenSampling);
-                for (int r = 0; r < cols.RowCount; r++)
+                int rowCount = cols.RowCount;
+                for (int r = 0; r < rowCount; r++)
                     AppendLine(text, cols, col => r < col.Values.Count ? Format(col.Values[r]) : "");
             }
             try
