@@ -74,14 +74,14 @@ namespace SampleAppC
         {
             // Channel count is the selected index plus one, so at most three waveforms, matching
             // cases 0 to 2 in Waveform.
-            int y = comboBox_channels.SelectedIndex + 1;
-            int z = y;
+            int yColumns = comboBox_channels.SelectedIndex + 1;
+            int columns = yColumns;
             int colOffset = 0;
             
             //If there's an extra X Column, add one to the Y Column count and offset the start column by 1
             if (checkBox_xColumn.Checked)
             {
-                z++;
+                columns++;
                 colOffset = 1;
             }
             
@@ -94,20 +94,20 @@ namespace SampleAppC
             double fNoise = noiseLevels[comboBox_noise.SelectedIndex];
             double dTimeVar = dStartTime;
 
-            // z counts the Y channels plus the optional X column, so dData has the same width as
-            // the worksheet.
-            double[,] dData = new double[rows, z];
+            // columns counts the Y channels plus the optional X column, so dData has the same width
+            // as the worksheet.
+            double[,] dData = new double[rows, columns];
 
             for (int row = 0; row < rows; row++)
             {
-                if (y != z)
+                if (yColumns != columns)
                     dData[row, 0] = dTimeVar; //X Column
                 // One noise value in the range [0, fNoise) is shared by all channels in a row, so
                 // the noise only shifts values upward.
                 fRandom = random.NextDouble() * fNoise;
                 dData[row, colOffset] = Waveform(dTimeVar, 0) + fRandom;
-                if (y > 1) dData[row, colOffset + 1] = Waveform(dTimeVar, 1) + fRandom;
-                if (y > 2) dData[row, colOffset + 2] = Waveform(dTimeVar, 2) + fRandom;
+                if (yColumns > 1) dData[row, colOffset + 1] = Waveform(dTimeVar, 1) + fRandom;
+                if (yColumns > 2) dData[row, colOffset + 2] = Waveform(dTimeVar, 2) + fRandom;
                 dTimeVar += xIncrement;
             }
 
