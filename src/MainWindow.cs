@@ -147,7 +147,7 @@ namespace SampleAppC
             //Prepare
             frequency = sampleRates[comboBox_sampleRate.SelectedIndex];
             // Time step between samples, e.g. 1 / 1000 = 0.001 at 1 kHz.
-            xIncrement = (double)1 / frequency;
+            xIncrement = 1.0 / frequency;
 
             //Connect to Origin
             app = new Origin.ApplicationClass();
